@@ -229,7 +229,7 @@ namespace UnityEngine
         {
             if (!b || !b.gameObject.activeInHierarchy) return;
             var m = b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            try { m?.Invoke(b, arg == null ? null : new[] { arg }); }
+            try { m?.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { arg }); }
             catch (TargetInvocationException e) { Console.Error.WriteLine(e.InnerException); }
         }
     }
