@@ -120,11 +120,10 @@ public class JobTests : IDisposable
         Do("click play");
         Transform Placed(string pool, float x, float y) => Assert.Single(Enumerable.Range(0, 2)
             .Select(i => Find(pool + i).transform), t => Math.Abs(t.position.x - x) < 0.1f && Math.Abs(t.position.y - y) < 0.25f);
-        Placed("wallL", WorldX + 0.2f, 0);
+        var right = Placed("wallL", WorldX + 0.2f, 0);
         Placed("wallR", -WorldX - 0.2f, 0);
         Placed("wallT", 0, 5.2f);
         Placed("wallB", 0, -5.2f);
-        var right = Placed("wallL", WorldX + 0.2f, 0);
         Do("hit hero wallL0 0.5 -0.2", "frames 5");
         Assert.True(right.position.x > WorldX + 0.3f);
         Do("frames 60");
