@@ -160,7 +160,7 @@ namespace UnityEngine
             Time.time += Time.deltaTime;
             if (SceneManager.pending >= 0)
             {
-                foreach (var g in objects.ToArray()) if (!Root(g).kept) Kill(g);
+                foreach (var g in objects.ToArray()) if (g.transform.parent == null && !g.kept) Kill(g);
                 SceneManager.active = SceneManager.pending;
                 SceneManager.pending = -1;
                 scenes[SceneManager.active]();
@@ -208,7 +208,6 @@ namespace UnityEngine
         }
 
         static MonoBehaviour[] Live() => Object.FindObjectsOfType<MonoBehaviour>();
-        static GameObject Root(GameObject g) => g.transform.parent == null ? g : Root(g.transform.parent.gameObject);
 
         static void Kill(GameObject g)
         {
