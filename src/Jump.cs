@@ -32,8 +32,8 @@ public class Jump : MonoBehaviour
         // Applies the stored sound state to every AudioSource already present in this scene.
         SoundSetting.SetSound(Settings.SoundOnOf());
         rig = GetComponent<Rigidbody2D>();
-        // The body stays kinematic, so it doesn't fall before the first tap; FixedUpdate makes it
-        // dynamic once.
+        // The body stays kinematic, so it doesn't fall before the first tap, which makes it
+        // dynamic.
         rig.isKinematic = true;
         
         sprit = GetComponent<SpriteRenderer>();
@@ -68,6 +68,7 @@ public class Jump : MonoBehaviour
         if (Input.GetMouseButtonDown(0) && jum == true && !deed)
         {
                 jum = false;
+                rig.isKinematic = false;
                 // Velocity is zeroed first so the jump impulse always produces the same launch,
                 // whatever the current motion.
                 rig.velocity = Vector2.zero;
