@@ -101,11 +101,15 @@ public class Menu : MonoBehaviour
     {
         if (Advertisement.IsReady())
         {
-            Advertisement.Show();
-            // The reward is granted as soon as Show is called, without waiting for the ad to
-            // finish.
-            Settings.SavGold(10);
-            SceneManager.LoadScene(0);
+            // The reward is granted and the menu reloaded only once the ad was watched to the end.
+            Advertisement.Show(new ShowOptions { resultCallback = result =>
+            {
+                if (result == ShowResult.Finished)
+                {
+                    Settings.SavGold(10);
+                    SceneManager.LoadScene(0);
+                }
+            } });
         }
     }
     public void Share()
