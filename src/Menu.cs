@@ -165,6 +165,7 @@ public class Menu : MonoBehaviour
         screenTexture.Apply();
 
         byte[] dataToSave = screenTexture.EncodeToPNG();
+        Destroy(screenTexture);
         string destination = Path.Combine(Application.persistentDataPath, "screenShot.png");
         File.WriteAllBytes(destination, dataToSave);
 

@@ -32,7 +32,12 @@ namespace UnityEngine
             return copy;
         }
 
-        public static void Destroy(Object o) => Host.doomed.Add((GameObject)o);
+        // A game object goes at the end of the frame; an asset such as a texture at once.
+        public static void Destroy(Object o)
+        {
+            if (o is GameObject g) Host.doomed.Add(g);
+            else o.destroyed = true;
+        }
         public static void DontDestroyOnLoad(Object o) => ((GameObject)o).kept = true;
 
         public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object =>
