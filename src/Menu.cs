@@ -142,11 +142,10 @@ public class Menu : MonoBehaviour
              intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
  
             //---Устанавливаем тип интента
-            intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+            intentObject.Call<AndroidJavaObject>("setType", "image/png");
             AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
-            // setType is called twice, and the last call ("image/jpeg") is the one that applies,
-            // even though the file is PNG.
+            // setType is called twice, and the last call ("image/png") is the one that applies.
             currentActivity.Call("startActivity", intentObject);
         }
     }
