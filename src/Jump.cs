@@ -9,7 +9,7 @@ public class Jump : MonoBehaviour
     Vector2 naprR;
     Vector2 naprUP;
     bool jum = true;
-    bool deed;
+    bool dead;
     Rigidbody2D rig;
     SpriteRenderer sprit;
     AudioSource aud;
@@ -65,7 +65,7 @@ public class Jump : MonoBehaviour
 
         // jum is cleared here and only set again when the button is released, so holding the
         // button down gives a single jump.
-        if (Input.GetMouseButtonDown(0) && jum == true && !deed)
+        if (Input.GetMouseButtonDown(0) && jum == true && !dead)
         {
                 jum = false;
                 rig.isKinematic = false;
@@ -89,13 +89,13 @@ public class Jump : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D coll)
     {
          
-        // Any trigger whose name contains "pilo" ends the run; deed blocks both a second death and
+        // Any trigger whose name contains "pilo" ends the run; dead blocks both a second death and
         // further coin pickups.
-        if (coll.name.IndexOf("pilo") >= 0 && !deed)
+        if (coll.name.IndexOf("pilo") >= 0 && !dead)
         {
                 // Once the collider is a trigger, the body falls through the walls after dying.
                 rig.GetComponent<Collider2D>().isTrigger = true;
-            deed = true;
+            dead = true;
       
                 rig.velocity = Vector2.zero;
                 naprR = -naprR;
@@ -124,7 +124,7 @@ public class Jump : MonoBehaviour
             // zero or coins get counted twice.
             Settings.SavGold(int.Parse(textMani.text));
         }
-        else if (coll.name == "mani" && !deed)
+        else if (coll.name == "mani" && !dead)
         {
             sten.ManiRefresh();
             textMani.text = ((int.Parse(textMani.text)) + 1).ToString();
