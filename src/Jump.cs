@@ -127,7 +127,7 @@ public class Jump : MonoBehaviour
         else if (coll.name == "mani" && !dead)
         {
             sten.ManiRefresh();
-            textMani.text = ((int.Parse(textMani.text)) + 1).ToString();
+            textMani.text = (int.Parse(textMani.text) + 1).ToString();
             aud.PlayOneShot(audioClipBonus);
             }
 
@@ -166,7 +166,7 @@ public class Jump : MonoBehaviour
             rig.AddForce(naprR * speed, ForceMode2D.Impulse);
             rig.AddForce(naprUP * speed * 1.1f, ForceMode2D.Impulse);
             // A side-wall bounce is the only thing that adds a point.
-            textKlick.text = (((int.Parse(textKlick.text)) + 1)).ToString();
+            textKlick.text = (int.Parse(textKlick.text) + 1).ToString();
             sten.ReFresh();
         }
         
