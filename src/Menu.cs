@@ -84,11 +84,11 @@ public class Menu : MonoBehaviour
         else
         {
             // Price comes from the label; a label that isn't numeric throws here.
-            int batl = int.Parse(GetComponentInChildren<Text>().text);
-            if (Settings.SavGold() >= batl)
+            int price = int.Parse(GetComponentInChildren<Text>().text);
+            if (Settings.SavGold() >= price)
             {
                 // SavGold adds its argument, so passing a negative value subtracts the price.
-                Settings.SavGold(-batl);
+                Settings.SavGold(-price);
                 Settings.OpenSel(ind);
                 Settings.SavSelect(ind);
                 SceneManager.LoadScene(0);
