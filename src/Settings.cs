@@ -54,9 +54,9 @@ public class Settings : MonoBehaviour
     {
         if (PlayerPrefs.HasKey("RB"))
         {
-            int YYY = 0;
-            if (int.TryParse(Crypt(PlayerPrefs.GetString("RB"), kkey), out YYY))
-                return YYY;
+            int value = 0;
+            if (int.TryParse(Crypt(PlayerPrefs.GetString("RB"), kkey), out value))
+                return value;
             else return 0;
 
         }
@@ -74,9 +74,9 @@ public class Settings : MonoBehaviour
     {
         if (PlayerPrefs.HasKey("OB"))
         {
-            int YYY = 0;
-            if (int.TryParse(Crypt(PlayerPrefs.GetString("OB"), kkey), out YYY))
-                return YYY;
+            int value = 0;
+            if (int.TryParse(Crypt(PlayerPrefs.GetString("OB"), kkey), out value))
+                return value;
             else return 0;
 
         }
@@ -93,9 +93,9 @@ public class Settings : MonoBehaviour
     {
         if (PlayerPrefs.HasKey("TO"))
         {
-            int YYY = 0;
-            if (int.TryParse(Crypt(PlayerPrefs.GetString("TO"), kkey), out YYY))
-                return YYY;
+            int value = 0;
+            if (int.TryParse(Crypt(PlayerPrefs.GetString("TO"), kkey), out value))
+                return value;
             else return 0;
 
         }
@@ -114,9 +114,9 @@ public class Settings : MonoBehaviour
     {
         if (PlayerPrefs.HasKey("TOG"))
         {
-            int YYY = 0;
-            if (int.TryParse(Crypt(PlayerPrefs.GetString("TOG"), kkey), out YYY))
-                return YYY;
+            int value = 0;
+            if (int.TryParse(Crypt(PlayerPrefs.GetString("TOG"), kkey), out value))
+                return value;
             else return 0;
 
         }
@@ -133,9 +133,9 @@ public class Settings : MonoBehaviour
     {
         if (PlayerPrefs.HasKey("TOK"))
         {
-            int YYY = 0;
-            if (int.TryParse(Crypt(PlayerPrefs.GetString("TOK"), kkey), out YYY))
-                return YYY;
+            int value = 0;
+            if (int.TryParse(Crypt(PlayerPrefs.GetString("TOK"), kkey), out value))
+                return value;
             else return 0;
 
         }
@@ -152,9 +152,9 @@ public class Settings : MonoBehaviour
     {
         if (PlayerPrefs.HasKey("TOB"))
         {
-            int YYY = 0;
-            if (int.TryParse(Crypt(PlayerPrefs.GetString("TOB"), kkey), out YYY))
-                return YYY;
+            int value = 0;
+            if (int.TryParse(Crypt(PlayerPrefs.GetString("TOB"), kkey), out value))
+                return value;
             else return 0;
 
         }
@@ -172,9 +172,9 @@ public class Settings : MonoBehaviour
     {
         if (PlayerPrefs.HasKey("SL"))
         {
-            int YYY = 0;
-            if (int.TryParse(Crypt(PlayerPrefs.GetString("SL"), kkey), out YYY))
-                return YYY;
+            int value = 0;
+            if (int.TryParse(Crypt(PlayerPrefs.GetString("SL"), kkey), out value))
+                return value;
             else return 0;
 
         }
