@@ -195,14 +195,14 @@ public class Settings : MonoBehaviour
         }
         if (PlayerPrefs.HasKey("OONS"))
         {
-           string hh = Crypt(PlayerPrefs.GetString("OONS"), kkey).Trim();
+           string stored = Crypt(PlayerPrefs.GetString("OONS"), kkey).Trim();
             // The unlocked set is stored as "3|5|", so the trailing separator leaves an empty last
             // piece, and TryParse skips it.
-            string[] hhh = hh.Split(new char[] { '|'});
-            foreach ( string hhhh in hhh)
+            string[] pieces = stored.Split(new char[] { '|'});
+            foreach ( string piece in pieces)
             {
                 int ch = 0;
-                if (int.TryParse(hhhh.Replace("|", string.Empty), out ch))
+                if (int.TryParse(piece.Replace("|", string.Empty), out ch))
                     if (ind == ch)
                     {
                         return true;
@@ -217,11 +217,11 @@ public class Settings : MonoBehaviour
     {
         if (PlayerPrefs.HasKey("OONS"))
         {
-            string hh = Crypt(PlayerPrefs.GetString("OONS"), kkey);
-            print(hh);
+            string stored = Crypt(PlayerPrefs.GetString("OONS"), kkey);
+            print(stored);
             // Appends without checking for duplicates, so buying an index twice stores it twice;
             // lookup still works.
-            string str = hh + indSel.ToString() + "|";
+            string str = stored + indSel.ToString() + "|";
             PlayerPrefs.SetString("OONS", Crypt(str, kkey));
         }
         else
