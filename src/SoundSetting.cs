@@ -14,8 +14,7 @@ public class SoundSetting : MonoBehaviour
             Destroy(gameObject);
         // Execution continues after Destroy, which is deferred, so even a duplicate still
         // reapplies the sound state.
-        bool sound = Settings.SoundOnOf();
-        SetSound(sound);
+        SetSound(Settings.SoundOnOf());
         DontDestroyOnLoad(gameObject);
     }
 
