@@ -27,10 +27,10 @@ public class SoundSetting : MonoBehaviour
     {
         // This affects only the AudioSources that exist when it is called; sources created
         // afterwards keep their own mute state.
-        AudioSource[] aud = FindObjectsOfType<AudioSource>();
-        foreach (AudioSource sud in aud)
+        AudioSource[] sources = FindObjectsOfType<AudioSource>();
+        foreach (AudioSource source in sources)
         {
-            sud.mute = onof;
+            source.mute = onof;
         }
     }
 }
