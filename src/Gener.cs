@@ -15,8 +15,8 @@ public class Gener : MonoBehaviour
         pole.transform.localScale = new Vector2(Screen.width / 46, Screen.width / 46);
         // With countPoleCuad = n*n, Sqrt returns n, so each cell gets the board scale divided by
         // the grid side; 23 / 5 gives 4.6.
-        float extend = pole.transform.localScale.x / Mathf.Sqrt(countPoleCuad);
-        poleS.transform.localScale = new Vector2(extend, extend);
+        float cellScale = pole.transform.localScale.x / Mathf.Sqrt(countPoleCuad);
+        poleS.transform.localScale = new Vector2(cellScale, cellScale);
 
 
         float X = -1.95f; print(pole.bounds.extents);
@@ -26,13 +26,13 @@ public class Gener : MonoBehaviour
              
             // This copy is placed at the column's top point, which the inner loop then fills
             // again, so each column ends up with one more instance than countPole.
-            GameObject G = Instantiate(poleS);                
-                G.transform.position = new Vector2(X, Y);
+            GameObject topCell = Instantiate(poleS);                
+                topCell.transform.position = new Vector2(X, Y);
             for (int i = 0; i < countPole; i++)
             {
-                GameObject g = Instantiate(poleS);
+                GameObject cell = Instantiate(poleS);
                 
-                g.transform.position = new Vector2(X, Y);
+                cell.transform.position = new Vector2(X, Y);
                 Y -= 1.3f;
  
             }
