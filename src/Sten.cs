@@ -19,7 +19,6 @@ public class Sten : MonoBehaviour
     int SV1;
     Animator anim;
     Vector2 w;
-    Vector2 ww;
 
     private void Update()
     {
@@ -39,8 +38,6 @@ public class Sten : MonoBehaviour
         // Gives the world coordinates of the top-right screen corner; the walls are placed
         // relative to this corner, at 0.2 units beyond the edge.
         w = Camera.main.ScreenToWorldPoint(new Vector2(Screen.width, Screen.height)); //преобразует точку пространства экрана в координаты точки мира
-        // ww is computed here but never read in this class.
-        ww = new Vector2(w.x + 0.1f, w.y);
         Ste[0].position = new Vector2(w.x + 0.2f, 0);
         Ste[1].position = new Vector2(-w.x - 0.2f, 0);
         Ste[2].position = new Vector2(0, w.y + 0.2f);
