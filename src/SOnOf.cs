@@ -8,10 +8,10 @@ public class SOnOf : MonoBehaviour
     void Start()
     {
         textSound = GetComponentInChildren<Text>();
-        renam();
+        UpdateLabel();
     }
 
-    void renam()
+    void UpdateLabel()
     {
         // The label names the action a tap will take, so stored "off" shows "sound on".
         if (Settings.SoundOnOf() == false)
@@ -32,7 +32,7 @@ public class SOnOf : MonoBehaviour
         {
             Settings.SoundOnOf(0);
         }
-        renam();
+        UpdateLabel();
         // Because SetSound mutes when passed true, a stored 1 means sound is muted.
         SoundSetting.SetSound(Settings.SoundOnOf());
     }
